@@ -1,0 +1,64 @@
+using System;
+
+using Rg.Plugins.Popup.Services;
+using Xamarin.Forms.Xaml;
+
+namespace TelneNo.CustomViews
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Popup : Rg.Plugins.Popup.Pages.PopupPage
+    {
+        /// <summary>
+        /// Fired before the popup is popped; all three buttons raise it, so handlers tell them
+        /// apart by the sender.
+        /// </summary>
+        public event EventHandler buttonEvent = null;
+
+        public Popup()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Message-only form: hides the side buttons and shows a single centred "OK" button.
+        /// </summary>
+        public Popup(string strTitle, string strDescription)
+        {
+            InitializeComponent();
+
+            labelTitle.Text = strTitle;
+            labelDescription.Text = strDescription;
+
+            btnLeft.IsVisible = false;
+            btnRight.IsVisible = false;
+            btnCenter.IsVisible = true;
+            btnCenter.Text = "OK";
+        }
+
+        private void dismissPopup(object sender, EventArgs e)
+        {
+            if (buttonEvent != null)
+            {
+                buttonEvent(sender, e);
+            }
+            // Pops the top of the popup stack without awaiting, so this closes whichever popup is
+            // topmost.
+            PopupNavigation.Instance.PopAsync();
+        }
+
+        void Left_Clicked(object sender, EventArgs e)
+        {
+            dismissPopup(sender, e);
+        }
+
+        void Center_Clicked(object sender, EventArgs e)
+        {
+            dismissPopup(sender, e);
+        }
+
+        void Right_Clicked(object sender, EventArgs e)
+        {
+            dismissPopup(sender, e);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace TelneNo.Models
+{
+    public class TopScorerListRequest
+    {
+        public TopScorerListRequest(int tournamentID)
+        {
+            UserID = User.shared.UserID;
+            TournamentID = tournamentID;
+        }
+        public int TournamentID { get; set; }
+        public int UserID { get; set; }    
+    }
+}

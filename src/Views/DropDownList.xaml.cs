@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using TelneNo.Handlers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using TelneNo.Models;
-using TelneNo.Services;
 using TelneNo.ViewModels;
 using TelneNo.Views;
 
@@ -39,7 +38,7 @@ namespace TelneNo.Views
         {
             InitializeComponent();
             Title = "Leagues";
-            Icon = ImageSource.FromFile("tabfeed.png");
+            Icon = (FileImageSource)ImageSource.FromFile("tabfeed.png");
             // Only account types 1 and 4 get the Create toolbar button; the check runs once, when
             // the page is built, so a later change of user type has no effect on this instance.
             if (TelneNo.Models.User.shared.UserTypeID == 1 || TelneNo.Models.User.shared.UserTypeID == 4)

@@ -5,7 +5,6 @@ using System.IO;
 using Plugin.Media.Abstractions;
 using Plugin.Media;
 using TelneNo.DataHandlers;
-using TelneNo.CustomControls;
 using Xamarin.Forms;
 
 namespace TelneNo.Views

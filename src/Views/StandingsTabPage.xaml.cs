@@ -1,5 +1,4 @@
 using TelneNo.Models;
-using TelneNo.Repositories;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,5 +1,4 @@
 using System;
-using TelneNo.Constants;
 using TelneNo.Models;
 using TelneNo.ViewModels;
 using Xamarin.Forms;

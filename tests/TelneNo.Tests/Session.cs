@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using TelneNo.DataHandlers;
+using TelneNo.Models;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TelneNo.Tests
+{
+    /// <summary>
+    /// The server stand-in on a free loopback port with a fresh data folder, and a fresh phone
+    /// home; the phone runs as a process fed with commands, as a user runs it.
+    /// </summary>
+    public sealed class Session : IDisposable
+    {
+        static readonly string root = FindRoot();
+        static readonly string config = new DirectoryInfo(AppContext.BaseDirectory).Parent.Name;
+        readonly string folder = Directory.CreateTempSubdirectory("telneno-test").FullName;
+        readonly Process server;
+        readonly string url;
+
+        public Session()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            url = $"http://127.0.0.1:{port}/";
+            server = Start("TournamentApi", "--urls " + url.TrimEnd('/'));
+            server.StandardInput.Close();
+            string ready = server.StandardOutput.ReadLine();
+            Assert.Contains("listening", ready ?? server.StandardError.ReadToEnd());
+        }
+
+        static string FindRoot()
+        {
+            var dir = new DirectoryInfo(AppContext.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "TelneNo.sln")))
+                dir = dir.Parent;
+            return dir.FullName;
+        }
+
+        Process Start(string project, string args)
+        {
+            var start = new ProcessStartInfo("dotnet", $"{Path.Combine(root, "stubs", project, "bin", config, "net10.0", project + ".dll")} {args}")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                WorkingDirectory = folder
+            };
+            start.Environment["TELNENO_DATA"] = Path.Combine(folder, "server");
+            start.Environment["TELNENO_HOME"] = Path.Combine(folder, "phone");
+            start.Environment["TELNENO_SERVER"] = url;
+            start.Environment["TELNENO_POSITION"] = "51.5,-0.12";
+            return Process.Start(start);
+        }
+
+        /// <summary>Runs the phone with these input lines; the screens it printed, one after each command.</summary>
+        public List<string> Phone(params string[] input)
+        {
+            var phone = Start("Phone", "");
+            phone.StandardInput.Write(string.Join("\n", input) + "\nquit\n");
+            phone.StandardInput.Close();
+            var output = phone.StandardOutput.ReadToEndAsync();
+            Assert.True(phone.WaitForExit(180_000), "the phone did not stop");
+            var screens = new List<string> { "" };
+            foreach (string line in output.Result.Split('\n'))
+            {
+                if (line.StartsWith("> "))
+                    screens.Add("");
+                else
+                    screens[screens.Count - 1] += line.TrimEnd('\r') + "\n";
+            }
+            return screens;
+        }
+
+        /// <summary>A photo file for the camera and gallery questions.</summary>
+        public string Photo(string name, string content)
+        {
+            string path = Path.Combine(folder, name);
+            File.WriteAllText(path, content);
+            return path;
+        }
+
+        /// <summary>Calls the server as the app does, for what a test sets up before its job.</summary>
+        public JToken Api(string apiName, object request)
+        {
+            string json = JsonConvert.SerializeObject(new EncryptValue { EncryptedValues = EncDnsStrings.EncryptString(JsonConvert.SerializeObject(request), Constants.encDecKey), APIName = apiName });
+            using (var client = new HttpClient())
+            {
+                var response = client.PostAsync(url + "api/TournamentAPI", new StringContent(json, Encoding.UTF8, "application/json")).Result;
+                var reply = JObject.Parse(EncDnsStrings.DecryptString(JsonConvert.DeserializeObject<EncryptValue>(response.Content.ReadAsStringAsync().Result).EncryptedValues, Constants.encDecKey));
+                Assert.True((bool)reply["Header"]["Status"], (string)reply["Header"]["Msg"]);
+                return reply["Body"];
+            }
+        }
+
+        public void Dispose()
+        {
+            server.Kill(true);
+            server.WaitForExit();
+            Directory.Delete(folder, true);
+        }
+    }
+}

@@ -2,7 +2,7 @@
 # Starts the server stand-in and the phone stand-in (see README.md); the server stops with the phone.
 set -euo pipefail
 cd "$(dirname "$0")"
-dotnet build TelneNo.sln -nologo -v q -clp:ErrorsOnly
+build=$(dotnet build TelneNo.sln -nologo -v q 2>&1) || { echo "$build"; exit 1; }
 server_url=${TELNENO_SERVER:-http://127.0.0.1:8077/}
 log=$(mktemp)
 dotnet stubs/TournamentApi/bin/Debug/net10.0/TournamentApi.dll --urls "${server_url%/}" >"$log" 2>&1 &

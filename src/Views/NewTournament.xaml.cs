@@ -47,6 +47,7 @@ namespace TelneNo.Views
             entryTournamentName.Text = tournament.TournamentName;
             entryTournamentDescription.Text = tournament.TournamentDesc;
             entryTournamentRules.Text = tournament.TournamentRules;
+            switchIsOneDay.IsToggled = tournament.IsOneDayMatch == true;
             tournImg = Constants.imgBaseUrl + tournament.TournamentImage;
             imgLogo.Source = new UriImageSource
             {

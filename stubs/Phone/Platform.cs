@@ -69,10 +69,12 @@ namespace Phone
     public sealed class PhonePlatform : IPlatformServices
     {
         readonly MainThread main;
+        readonly AppStore store;
 
-        public PhonePlatform(MainThread main)
+        public PhonePlatform(MainThread main, string home)
         {
             this.main = main;
+            store = new AppStore(Path.Combine(home, "store"));
         }
 
         public bool IsInvokeRequired => Environment.CurrentManagedThreadId != main.ThreadId;
@@ -121,7 +123,7 @@ namespace Phone
             }
         }
 
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("No isolated storage on this phone");
+        public IIsolatedStorageFile GetUserStoreForApplication() => store;
 
         public void OpenUriAction(Uri uri) => Console.WriteLine("Open: " + uri);
 
@@ -152,6 +154,31 @@ namespace Phone
         protected override void DisableTimer()
         {
         }
+    }
+
+    /// <summary>The app's own storage (Xamarin.Forms keeps its image cache there): a folder in TELNENO_HOME.</summary>
+    sealed class AppStore : IIsolatedStorageFile
+    {
+        readonly string root;
+
+        public AppStore(string root)
+        {
+            this.root = root;
+        }
+
+        string Full(string path) => Path.Combine(root, path);
+
+        public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
     }
 
     sealed class SystemResources : ISystemResourcesProvider
@@ -245,7 +272,7 @@ namespace Phone
         public static Progress Start(MainThread main, string home)
         {
             SynchronizationContext.SetSynchronizationContext(main);
-            Device.PlatformServices = new PhonePlatform(main);
+            Device.PlatformServices = new PhonePlatform(main, home);
             Device.Info = new PhoneDeviceInfo();
             var progress = new Progress();
             DependencyService.RegisterSingleton<ISystemResourcesProvider>(new SystemResources());

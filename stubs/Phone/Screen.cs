@@ -91,6 +91,11 @@ namespace Phone
                         app.MainPage.Navigation.PopModalAsync(false);
                     }
                 }
+                // The platform takes every page it shows; only then does a page raise its alerts.
+                foreach (var page in Chain(true).Concat(Chain(false)).Append(app.MainPage))
+                {
+                    page.IsPlatformEnabled = true;
+                }
                 var top = Chain(false).Last();
                 if (top == appearedPage)
                 {

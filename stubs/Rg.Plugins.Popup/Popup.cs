@@ -63,8 +63,12 @@ namespace Rg.Plugins.Popup.Services
 
         public Task PushAsync(PopupPage page, bool animate = true)
         {
-            stack.Add(page);
-            page.SendAppearing();
+            // A page already shown stays where it is, once.
+            if (!stack.Contains(page))
+            {
+                stack.Add(page);
+                page.SendAppearing();
+            }
             return Task.CompletedTask;
         }
 

@@ -11,6 +11,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using TelneNo.DataHandlers;
 using TelneNo.Models;
+using Xamarin.Cognitive.Face;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -28,6 +29,9 @@ namespace TelneNo.Tests
         readonly string folder = Directory.CreateTempSubdirectory("telneno-test").FullName;
         readonly Process server;
         readonly string url;
+
+        /// <summary>The phone's home folder: another name is another phone.</summary>
+        public string PhoneHome { get; set; } = "phone";
 
         public Session()
         {
@@ -60,17 +64,23 @@ namespace TelneNo.Tests
                 WorkingDirectory = folder
             };
             start.Environment["TELNENO_DATA"] = Path.Combine(folder, "server");
-            start.Environment["TELNENO_HOME"] = Path.Combine(folder, "phone");
+            start.Environment["TELNENO_HOME"] = Path.Combine(folder, PhoneHome);
             start.Environment["TELNENO_SERVER"] = url;
             start.Environment["TELNENO_POSITION"] = "51.5,-0.12";
             return Process.Start(start);
         }
 
-        /// <summary>Runs the phone with these input lines; the screens it printed, one after each command.</summary>
+        /// <summary>The lines that log in from the login page, allowing the location.</summary>
+        public static string[] Login(string user, string password) => new[] { "type Username " + user, "type Password " + password, "tap Login", "yes" };
+
+        /// <summary>
+        /// Runs the phone with these input lines; what it printed at the start, then for each
+        /// command a chunk that begins with the command.
+        /// </summary>
         public List<string> Phone(params string[] input)
         {
             var phone = Start("Phone", "");
-            phone.StandardInput.Write(string.Join("\n", input) + "\nquit\n");
+            phone.StandardInput.Write(string.Concat(input.Select(line => line + "\n")));
             phone.StandardInput.Close();
             var output = phone.StandardOutput.ReadToEndAsync();
             Assert.True(phone.WaitForExit(180_000), "the phone did not stop");
@@ -79,8 +89,7 @@ namespace TelneNo.Tests
             {
                 if (line.StartsWith("> "))
                     screens.Add("");
-                else
-                    screens[screens.Count - 1] += line.TrimEnd('\r') + "\n";
+                screens[screens.Count - 1] += line.TrimEnd('\r') + "\n";
             }
             return screens;
         }
@@ -104,6 +113,32 @@ namespace TelneNo.Tests
                 Assert.True((bool)reply["Header"]["Status"], (string)reply["Header"]["Msg"]);
                 return reply["Body"];
             }
+        }
+
+        /// <summary>A member signed up with the face of <paramref name="photo"/>; their user id.</summary>
+        public int Member(string name, string photo = null)
+        {
+            string faceID = photo == null ? null : FaceClient.Shared.DetectFacesInPhoto(File.OpenRead(photo)).Result[0].Id;
+            return (int)Api("SignUp", new { FirstName = name, LastName = "Test", UserName = name, GameID = "G-" + name, Password = "pw" + name, Email = name + "@example.com", MobileNo = "0700", FaceID = faceID })["UserInfo"][0]["UserID"];
+        }
+
+        /// <summary>A league with these members; its id.</summary>
+        public int League(string name, params int[] members)
+        {
+            int id = (int)Api("CreateTournament", new { TournamentID = 0, UserID = 1, TournamentName = name, TournamentDesc = name + " desc", TournamentRules = name + " rules", TournamentImageBase64 = Convert.ToBase64String(Encoding.UTF8.GetBytes(name)) })["TournamentID"];
+            Api("SaveUserInTournament", new { TournamentID = id, PerUserCredit = 50, GetUserID = string.Join(",", members), AdminID = 1 });
+            return id;
+        }
+
+        /// <summary>A result: the winner made winRuns in winOvers, the loser loseRuns in loseOvers.</summary>
+        public void Result(int league, int winner, int loser, string summary, int winRuns, double winOvers, int loseRuns, double loseOvers, int winWkts = 5, int loseWkts = 5)
+        {
+            var rows = new List<MatchResultDetailItem>
+            {
+                new MatchResultDetailItem { UserID = winner, IsWin = true, RunsScored = winRuns, OversPlayed = winOvers, RunsGiven = loseRuns, OversBowled = loseOvers, WktsTaken = winWkts, MatchSummary = summary },
+                new MatchResultDetailItem { UserID = loser, IsWin = false, RunsScored = loseRuns, OversPlayed = loseOvers, RunsGiven = winRuns, OversBowled = winOvers, WktsTaken = loseWkts, MatchSummary = summary }
+            };
+            Api("MatchResultEditSave", new { MatchResult = rows, WinningUserID = winner, LosingUserID = loser, TournamentID = league, MatchNo = 0, UserID = 1 });
         }
 
         public void Dispose()

@@ -7,7 +7,6 @@ namespace FFImageLoading.Work
 {
     public interface ITransformation
     {
-        string Key { get; }
     }
 }
 

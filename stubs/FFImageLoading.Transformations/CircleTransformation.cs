@@ -6,6 +6,5 @@ namespace FFImageLoading.Transformations
 {
     public class CircleTransformation : ITransformation
     {
-        public string Key => "CircleTransformation";
     }
 }

@@ -23,8 +23,6 @@ namespace Plugin.Media.Abstractions
             this.path = path;
         }
 
-        public string Path => path;
-
         public Stream GetStream() => File.OpenRead(path);
     }
 }

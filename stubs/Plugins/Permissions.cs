@@ -8,9 +8,9 @@ using Plugin.Permissions.Abstractions;
 
 namespace Plugin.Permissions.Abstractions
 {
-    public enum Permission { Unknown, Location, Camera, Photos, Storage }
+    public enum Permission { Location }
 
-    public enum PermissionStatus { Denied, Disabled, Granted, Restricted, Unknown }
+    public enum PermissionStatus { Denied, Granted, Unknown }
 }
 
 namespace Plugin.Permissions

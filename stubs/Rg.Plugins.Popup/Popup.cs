@@ -10,7 +10,7 @@ using Xamarin.Forms;
 
 namespace Rg.Plugins.Popup.Animations
 {
-    public enum MoveAnimationOptions { Center, Left, Right, Top, Bottom }
+    public enum MoveAnimationOptions { Center }
 
     /// <summary>Holds what the XAML sets; the phone draws no animation.</summary>
     public class ScaleAnimation
@@ -36,16 +36,6 @@ namespace Rg.Plugins.Popup.Pages
         public ScaleAnimation Animation { get; set; }
 
         public bool CloseWhenBackgroundIsClicked { get; set; } = true;
-
-        /// <summary>A tap outside the popup's content.</summary>
-        public void SendBackgroundClick()
-        {
-            BackgroundClicked?.Invoke(this, EventArgs.Empty);
-            if (CloseWhenBackgroundIsClicked)
-            {
-                Services.PopupNavigation.Instance.RemovePage(this);
-            }
-        }
     }
 }
 
@@ -77,17 +67,11 @@ namespace Rg.Plugins.Popup.Services
         {
             if (stack.Count > 0)
             {
-                RemovePage(stack[stack.Count - 1]);
-            }
-            return Task.CompletedTask;
-        }
-
-        internal void RemovePage(PopupPage page)
-        {
-            if (stack.Remove(page))
-            {
+                var page = stack[stack.Count - 1];
+                stack.RemoveAt(stack.Count - 1);
                 page.SendDisappearing();
             }
+            return Task.CompletedTask;
         }
     }
 }

@@ -19,7 +19,6 @@ namespace Xamarin.Cognitive.Face.Model
     public class VerifyResult
     {
         public bool IsIdentical { get; set; }
-        public float Confidence { get; set; }
     }
 }
 
@@ -52,8 +51,7 @@ namespace Xamarin.Cognitive.Face
 
         public Task<VerifyResult> Verify(string faceId1, string faceId2)
         {
-            bool identical = faceId1 != null && faceId1 == faceId2;
-            return Task.FromResult(new VerifyResult { IsIdentical = identical, Confidence = identical ? 1f : 0f });
+            return Task.FromResult(new VerifyResult { IsIdentical = faceId1 != null && faceId1 == faceId2 });
         }
     }
 }

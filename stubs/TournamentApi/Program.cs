@@ -45,7 +45,7 @@ namespace TournamentApi
                 var reply = store.Handle(envelope.APIName, JObject.Parse(EncDnsStrings.DecryptString(envelope.EncryptedValues, Constants.encDecKey)));
                 return Results.Content(JsonConvert.SerializeObject(new EncryptValue
                 {
-                    EncryptedValues = EncDnsStrings.EncryptString(JsonConvert.SerializeObject(reply), Constants.encDecKey),
+                    EncryptedValues = EncDnsStrings.EncryptString(reply, Constants.encDecKey),
                     APIName = envelope.APIName
                 }), "application/json");
             });

@@ -88,20 +88,32 @@ namespace TournamentApi
             data = JsonConvert.DeserializeObject<Data>(File.ReadAllText(File.Exists(dataFile) ? dataFile : seedFile));
         }
 
-        public ServiceResults Handle(string apiName, JObject r)
+        /// <summary>The APIs that change the data; only they write the data file.</summary>
+        static readonly HashSet<string> changes = new HashSet<string>
+        {
+            "SignUp", "CreateTournament", "DeleteTournament", "SaveUserInTournament", "UpdateTournamentUserTeam", "MatchResultEditSave"
+        };
+
+        /// <summary>
+        /// The reply as JSON, written while the data is locked: the bodies are queries over the
+        /// live data.
+        /// </summary>
+        public string Handle(string apiName, JObject r)
         {
             lock (data)
             {
+                ServiceResults reply;
                 try
                 {
-                    object body = Run(apiName, r);
-                    File.WriteAllText(dataFile, JsonConvert.SerializeObject(data, Formatting.Indented));
-                    return new ServiceResults { Header = new ServiceHeader { Status = true, Msg = "Success" }, Body = body };
+                    reply = new ServiceResults { Header = new ServiceHeader { Status = true, Msg = "Success" }, Body = Run(apiName, r) };
+                    if (changes.Contains(apiName))
+                        File.WriteAllText(dataFile, JsonConvert.SerializeObject(data, Formatting.Indented));
                 }
                 catch (Refusal refusal)
                 {
-                    return new ServiceResults { Header = new ServiceHeader { Status = false, Msg = refusal.Message }, Body = null };
+                    reply = new ServiceResults { Header = new ServiceHeader { Status = false, Msg = refusal.Message }, Body = null };
                 }
+                return JsonConvert.SerializeObject(reply);
             }
         }
 

@@ -41,9 +41,8 @@ namespace TelneNo.CustomViews
             {
                 buttonEvent(sender, e);
             }
-            // Pops the top of the popup stack without awaiting, so this closes whichever popup is
-            // topmost.
-            PopupNavigation.Instance.PopAsync();
+            // Removes this popup without awaiting, even when a toast is shown above it.
+            PopupNavigation.Instance.RemovePageAsync(this);
         }
 
         void Left_Clicked(object sender, EventArgs e)

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
@@ -56,10 +57,10 @@ namespace TelneNo.CustomViews
         /// </summary>
         private async void dismissToast () {
             await Task.Delay(2000);
-            if (isDismissed != true) 
+            if (isDismissed != true && PopupNavigation.Instance.PopupStack.Contains(this))
             {
-                // Pops whatever popup is on top at that moment, without animation.
-                await PopupNavigation.Instance.PopAsync(false);
+                // Removes this toast, without animation, whatever popup came above it meanwhile.
+                await PopupNavigation.Instance.RemovePageAsync(this, false);
             }
         }
 

@@ -92,6 +92,8 @@ namespace TelneNo.HelperClasses
                         byte[] bytes = new byte[stream.Length];
 
                         stream.Read(bytes, 0, (int)stream.Length);
+                        stream.Dispose();
+                        file.Dispose();
 
                         return await Task.FromResult(Convert.ToBase64String(bytes));
                     }
@@ -117,6 +119,8 @@ namespace TelneNo.HelperClasses
                     byte[] bytes = new byte[stream.Length];
 
                     stream.Read(bytes, 0, (int)stream.Length);
+                    stream.Dispose();
+                    file.Dispose();
 
                     return await Task.FromResult(Convert.ToBase64String(bytes));
 
@@ -145,6 +149,8 @@ namespace TelneNo.HelperClasses
             byte[] bytes = new byte[stream.Length];
 
             stream.Read(bytes, 0, (int)stream.Length);
+            stream.Dispose();
+            file.Dispose();
 
             return await Task.FromResult(Convert.ToBase64String(bytes));
         }

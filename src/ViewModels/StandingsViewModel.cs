@@ -51,6 +51,7 @@ namespace TelneNo.ViewModels
             var result = await ServiceManager.shared.GetStandingInfo(tournamentID);
             if (result != null)
             {
+                IsData = true;
                 List<StandingsInfo> stanings;
 
                 stanings = result.StandingsInfo;
@@ -77,7 +78,7 @@ namespace TelneNo.ViewModels
             }
             else
             {
-                // Only a null reply clears this; an empty list leaves it true.
+                // Only a null reply clears this; an empty list sets it true.
                 IsData = false;
             }
         }

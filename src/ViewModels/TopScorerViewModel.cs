@@ -55,6 +55,7 @@ namespace TelneNo.ViewModels
             var result = await ServiceManager.shared.GetTopScorerList(tournamentID);
             if (result != null)
             {
+                IsData = true;
                 List<TopScorerList> topScorer;
 
                 topScorer = result.TopScorerList;

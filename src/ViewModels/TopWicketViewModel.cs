@@ -42,6 +42,7 @@ namespace TelneNo.ViewModels
             res = await ServiceManager.shared.GetTopWicketList(tournamentID);
             if (res != null)
             {
+                IsData = true;
                 // The sort is stable, so bowlers with equal wickets keep the order the service
                 // sent.
                 var sorted = res.TopWktsTakenList.OrderByDescending(item => item.Wkts);
@@ -60,7 +61,7 @@ namespace TelneNo.ViewModels
             }
             else
             {
-                // Only a null result clears IsData. An empty list keeps it true.
+                // Only a null result clears IsData. An empty list sets it true.
                 IsData = false;
             }
         }

@@ -37,6 +37,7 @@ namespace TelneNo.ViewModels
             res = await ServiceManager.shared.GetTournamentList();
             if (res != null)
             {
+                isData = true;
                 // Tournaments are added in the order the service returns them.
                 foreach (var r in res.TournamentList)
                 {
@@ -45,7 +46,7 @@ namespace TelneNo.ViewModels
             }
             else
             {
-                isData = true;
+                isData = false;
             }
         }
         /// <summary>

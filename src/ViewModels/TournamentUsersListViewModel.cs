@@ -50,7 +50,7 @@ namespace TelneNo.ViewModels
         {
             var res = await ServiceManager.shared.GetTournamentUsersTeamList(TID);
 
-            if (res.SelectedUserList != null)
+            if (res != null && res.SelectedUserList != null)
             {
                 listTeamTournament.Clear();
                 foreach (TournamentUserTeamList item in res.SelectedUserList)
@@ -59,7 +59,7 @@ namespace TelneNo.ViewModels
                 }
             }
 
-            if (res.TournamentTeam != null)
+            if (res != null && res.TournamentTeam != null)
             {
                 listTeams.Clear();
                 foreach (TournamentTeam item in res.TournamentTeam)

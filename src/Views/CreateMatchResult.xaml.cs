@@ -65,7 +65,20 @@ namespace TelneNo.Views
         /// </summary>
         void SaveMatchResult(object sender, EventArgs e)
         {
-            setValues();
+            // A save still waiting for its reply holds its two rows, so a second tap sends nothing.
+            if (MatchRes.Count > 0)
+            {
+                return;
+            }
+            try
+            {
+                setValues();
+            }
+            catch (FormatException)
+            {
+                Utilities.showToast("Please enter valid numbers");
+                return;
+            }
             if (checkValidation())
             {
                 callSaveApi();
@@ -73,7 +86,7 @@ namespace TelneNo.Views
         }
         /// <summary>
         /// Checks run in order and stop at the first failure, so only one error label changes per
-        /// tap. The losing side's fields only have emptiness checks and no label is shown for them.
+        /// tap. The losing side's fields only have emptiness checks, told by a toast.
         /// </summary>
         bool checkValidation()
         {
@@ -107,9 +120,9 @@ namespace TelneNo.Views
                 return false;
             }
             // Overs are entered as "overs.balls", so the fractional part is the ball count: 12.4
-            // means 12 overs and 4 balls and passes, while 12.7 fails. The test uses floating
-            // point, so the fraction of 12.6 may not come out at exactly 0.6.
-            if (Convert.ToDouble(entryWinOversPlayed.Text) - Math.Truncate(Convert.ToDouble(entryWinOversPlayed.Text)) > 0.6)
+            // means 12 overs and 4 balls and passes, while 12.7 fails. The fraction is rounded,
+            // as floating point leaves that of 1.6 a little above 0.6.
+            if (Math.Round(Convert.ToDouble(entryWinOversPlayed.Text) - Math.Truncate(Convert.ToDouble(entryWinOversPlayed.Text)), 2) > 0.6)
             {
                 lblWinOversPlayedReq.Text = "Balls can't be more than 6 in an over";
                 lblWinOversPlayedReq.IsVisible = true;
@@ -127,8 +140,7 @@ namespace TelneNo.Views
                 MatchRes.Clear();
                 return false;
             }
-            // Convert.ToInt32 is called here and in setValues on the raw text, so text that is not
-            // a whole number throws a FormatException.
+            // setValues has already read this text as a whole number, so the conversion holds.
             if (Convert.ToInt32(entryWinWktsFall.Text) > 10)
             {
                 lblWinWktsFallenReq.Text = "Wickets fallen can't be more than 10 in an inning";
@@ -157,7 +169,7 @@ namespace TelneNo.Views
                 MatchRes.Clear();
                 return false;
             }
-            if (Convert.ToDouble(entryWinOverBowled.Text) - Math.Truncate(Convert.ToDouble(entryWinOverBowled.Text)) > 0.6)
+            if (Math.Round(Convert.ToDouble(entryWinOverBowled.Text) - Math.Truncate(Convert.ToDouble(entryWinOverBowled.Text)), 2) > 0.6)
             {
                 lblWinOverBowledReq.Text = "Balls can't be more than 6 in an over";
                 lblWinOverBowledReq.IsVisible = true;
@@ -186,9 +198,8 @@ namespace TelneNo.Views
             {
                 lblWinWktTakenReq.IsVisible = false;
             }
-            // Convert.ToInt32 returns 0 for null, so an empty five-wicket field counts as zero and
-            // is allowed.
-            if (Convert.ToInt32(entryWin5W.Text) > 2)
+            // An empty five-wicket field counts as zero and is allowed.
+            if (toInt(entryWin5W.Text) > 2)
             {
                 lblWin5WktTakenReq.Text = "5 Wickets taken can't be more than 2 in an inning";
                 lblWin5WktTakenReq.IsVisible = true;
@@ -201,10 +212,11 @@ namespace TelneNo.Views
             }
             if (entryLoseRunsScored.Text == null || entryLoseRunsScored.Text.Trim() == "")
             {
+                Utilities.showToast("Please enter the loser's runs scored");
                 MatchRes.Clear();
                 return false;
             }
-            if (Convert.ToInt32(entryWin5WGiven.Text) > 2)
+            if (toInt(entryWin5WGiven.Text) > 2)
             {
                 lblWin5WktGivenReq.Text = "5 Wickets given can't be more than 2 in an inning";
                 lblWin5WktGivenReq.IsVisible = true;
@@ -217,26 +229,31 @@ namespace TelneNo.Views
             }
             if (entryLoseOversPlayed.Text == null || entryLoseOversPlayed.Text.Trim() == "")
             {
+                Utilities.showToast("Please enter the loser's overs played");
                 MatchRes.Clear();
                 return false;
             }
             if (entryLosWktsFall.Text == null || entryLosWktsFall.Text.Trim() == "")
             {
+                Utilities.showToast("Please enter the loser's wickets fallen");
                 MatchRes.Clear();
                 return false;
             }
             if (entryLosRunsGiven.Text == null || entryLosRunsGiven.Text.Trim() == "")
             {
+                Utilities.showToast("Please enter the loser's runs given");
                 MatchRes.Clear();
                 return false;
             }
             if (entryLosOverBowled.Text == null || entryLosOverBowled.Text.Trim() == "")
             {
+                Utilities.showToast("Please enter the loser's overs bowled");
                 MatchRes.Clear();
                 return false;
             }
             if (entryLosWktTaken.Text == null || entryLosWktTaken.Text.Trim() == "")
             {
+                Utilities.showToast("Please enter the loser's wickets taken");
                 MatchRes.Clear();
                 return false;
             }
@@ -262,27 +279,26 @@ namespace TelneNo.Views
         }
         void setValues()
         {
-            // This null check has the same result as Convert.ToInt32(null), which is 0.
-            winner.RunsScored = entryWinRunsScored.Text == null ? 0 : Convert.ToInt32(entryWinRunsScored.Text);
-            loser.RunsScored = Convert.ToInt32(entryLoseRunsScored.Text);
-            winner.OversPlayed = Convert.ToDouble(entryWinOversPlayed.Text);
-            loser.OversPlayed = Convert.ToDouble(entryLoseOversPlayed.Text);
-            winner.WktsFall = Convert.ToInt32(entryWinWktsFall.Text);
-            loser.WktsFall = Convert.ToInt32(entryLosWktsFall.Text);
-            winner.RunsGiven = Convert.ToInt32(entryWinRunsGiven.Text);
-            loser.RunsGiven = Convert.ToInt32(entryLosRunsGiven.Text);
-            winner.OversBowled = Convert.ToDouble(entryWinOverBowled.Text);
-            loser.OversBowled = Convert.ToDouble(entryLosOverBowled.Text);
-            winner.WktsTaken = Convert.ToInt32(entryWinWktTaken.Text);
-            loser.WktsTaken = Convert.ToInt32(entryLosWktTaken.Text);
-            winner.FiveWktTaken = Convert.ToInt32(entryWin5W.Text);
-            loser.FiveWktTaken = Convert.ToInt32(entryLos5W.Text);
-            winner.FiftiesScored = Convert.ToInt32(entryWin50.Text);
-            loser.FiftiesScored = Convert.ToInt32(entryLos50.Text);
-            winner.FiveWktGiven = Convert.ToInt32(entryWin5WGiven.Text);
-            loser.FiveWktGiven = Convert.ToInt32(entryLos5WGiven.Text);
-            winner.FiftiesGiven = Convert.ToInt32(entryWin50Given.Text);
-            loser.FiftiesGiven = Convert.ToInt32(entryLos50Given.Text);
+            winner.RunsScored = toInt(entryWinRunsScored.Text);
+            loser.RunsScored = toInt(entryLoseRunsScored.Text);
+            winner.OversPlayed = toDouble(entryWinOversPlayed.Text);
+            loser.OversPlayed = toDouble(entryLoseOversPlayed.Text);
+            winner.WktsFall = toInt(entryWinWktsFall.Text);
+            loser.WktsFall = toInt(entryLosWktsFall.Text);
+            winner.RunsGiven = toInt(entryWinRunsGiven.Text);
+            loser.RunsGiven = toInt(entryLosRunsGiven.Text);
+            winner.OversBowled = toDouble(entryWinOverBowled.Text);
+            loser.OversBowled = toDouble(entryLosOverBowled.Text);
+            winner.WktsTaken = toInt(entryWinWktTaken.Text);
+            loser.WktsTaken = toInt(entryLosWktTaken.Text);
+            winner.FiveWktTaken = toInt(entryWin5W.Text);
+            loser.FiveWktTaken = toInt(entryLos5W.Text);
+            winner.FiftiesScored = toInt(entryWin50.Text);
+            loser.FiftiesScored = toInt(entryLos50.Text);
+            winner.FiveWktGiven = toInt(entryWin5WGiven.Text);
+            loser.FiveWktGiven = toInt(entryLos5WGiven.Text);
+            winner.FiftiesGiven = toInt(entryWin50Given.Text);
+            loser.FiftiesGiven = toInt(entryLos50Given.Text);
             winner.MatchSummary = entryMatchSummary.Text;
             loser.MatchSummary = entryMatchSummary.Text;
             winner.UserID = winID;
@@ -298,6 +314,20 @@ namespace TelneNo.Views
             }
             MatchRes.Add(winner);
             MatchRes.Add(loser);
+        }
+
+        /// <summary>
+        /// A cleared entry holds "" where an untouched one holds null, and both count as 0. Other
+        /// text that is not a number throws a FormatException.
+        /// </summary>
+        int toInt(string text)
+        {
+            return text == null || text.Trim() == "" ? 0 : Convert.ToInt32(text);
+        }
+
+        double toDouble(string text)
+        {
+            return text == null || text.Trim() == "" ? 0 : Convert.ToDouble(text);
         }
 
         /// <summary>

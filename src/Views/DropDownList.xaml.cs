@@ -59,6 +59,16 @@ namespace TelneNo.Views
         }
         private void selectAll(object sender, EventArgs e)
         {
+            // In items mode every item stays in the list, and each one not yet chosen is added.
+            if (!isSubscribedUsers)
+            {
+                foreach (DropDownField f in dropDownFields.Where(o => !selectedItems.Contains(o)))
+                {
+                    selectedItems.Add(f);
+                }
+                selectedList.HeightRequest = 40 * selectedItems.Count;
+                return;
+            }
             foreach (DropDownField f in dropDownFieldsUsers)
             {
                 selectedUsers.Add(f);
@@ -130,6 +140,7 @@ namespace TelneNo.Views
                     {
                         // Tapping an item that is already selected toggles it off again.
                         selectedItems.Remove(item);
+                        selectedList.HeightRequest = 40 * selectedItems.Count;
                     }
                 }
                 else

@@ -79,10 +79,9 @@ namespace TelneNo.Views
             if (base64 != null)
             {
                 byte[] imageBytes = Convert.FromBase64String(base64);
-                Stream imgStream = new MemoryStream(imageBytes);
-                // The same stream object is returned on each call of the factory, so it is read
-                // from wherever the last read left it.
-                ImageSource source = ImageSource.FromStream(()=> imgStream);
+                // The factory builds a fresh stream on each call, so every load reads the whole
+                // logo.
+                ImageSource source = ImageSource.FromStream(()=> new MemoryStream(imageBytes));
                 imgLogo.Source = source;
             }
         }

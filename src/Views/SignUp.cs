@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using TelneNo.Models;
 using TelneNo.DataHandlers;
 using TelneNo.HelperClasses;
@@ -38,10 +39,8 @@ namespace TelneNo.Views
             if(base64 != null )
             {
                 byte[] vBytes = Convert.FromBase64String(base64);
-                System.IO.Stream stream = new MemoryStream(vBytes);
-                // The factory returns the same stream every time, so a second read starts where
-                // the first one stopped.
-                ImageSource imgSource = ImageSource.FromStream(() => { return stream; } );
+                // The factory builds a fresh stream every time, so each load reads the whole photo.
+                ImageSource imgSource = ImageSource.FromStream(() => { return new MemoryStream(vBytes); } );
                 imgUser.Source = imgSource;
             }
         }
@@ -55,7 +54,18 @@ namespace TelneNo.Views
                 // A fresh stream is built from base64 for the detection request, apart from the
                 // one feeding the preview image.
                 MemoryStream stream = new MemoryStream(Convert.FromBase64String(base64));
-                var detectedFaces = await FaceClient.Shared.DetectFacesInPhoto(stream, false);
+                List<Face> detectedFaces;
+                try
+                {
+                    detectedFaces = await FaceClient.Shared.DetectFacesInPhoto(stream, false);
+                }
+                catch (Exception ex)
+                {
+                    // A failed request keeps the user on this page, as a photo with no face does.
+                    DependencyService.Get<IProgressInterface>().Hide();
+                    Utilities.showToast("Error: " + ex.Message);
+                    return;
+                }
                 DependencyService.Get<IProgressInterface>().Hide();
                 // Only a count of exactly one leads to sign-up; zero or several faces just show a
                 // toast and keep the user on this page.

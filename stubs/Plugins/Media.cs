@@ -14,7 +14,7 @@ namespace Plugin.Media.Abstractions
         public string Name { get; set; }
     }
 
-    public class MediaFile
+    public class MediaFile : IDisposable
     {
         readonly string path;
 
@@ -24,6 +24,11 @@ namespace Plugin.Media.Abstractions
         }
 
         public Stream GetStream() => File.OpenRead(path);
+
+        /// <summary>Nothing is held here: each stream from GetStream is its caller's to close.</summary>
+        public void Dispose()
+        {
+        }
     }
 }
 

@@ -62,6 +62,17 @@ namespace Rg.Plugins.Popup.Services
             return Task.CompletedTask;
         }
 
+        /// <summary>Removes this popup from wherever it is on the stack.</summary>
+        public Task RemovePageAsync(PopupPage page, bool animate = true)
+        {
+            if (!stack.Remove(page))
+            {
+                throw new InvalidOperationException("The popup is not shown");
+            }
+            page.SendDisappearing();
+            return Task.CompletedTask;
+        }
+
         /// <summary>Pops the top popup; an empty stack does nothing.</summary>
         public Task PopAsync(bool animate = true)
         {

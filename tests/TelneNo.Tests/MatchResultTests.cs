@@ -41,18 +41,22 @@ namespace TelneNo.Tests
 
                 var screens = session.Phone(OpenMatchResult("bob", "carl").Concat(new[]
                 {
-                    "tap Create", "tap Save", "type Match Summary Bob by 20", "type entryWinRunsScored 160", "type entryWinOversPlayed 12.7", "tap Save",
-                    "type entryWinOversPlayed 19.4", "type entryWinWktsFall 11", "tap Save", "type entryWinWktsFall 6", "type entryWinRunsGiven 140",
-                    "type entryWinOverBowled 20", "type entryWinWktTaken 8", "type entryWin5W 3", "tap Save", "type entryWin5W 1",
-                    "type entryLoseRunsScored 140", "type entryLoseOversPlayed 20", "type entryLosWktsFall 8", "type entryLosRunsGiven 160",
-                    "type entryLosOverBowled 19.4", "type entryLosWktTaken 6", "tap Save"
+                    "tap Create", "tap Save", "type Match Summary Bob by 20", "type entryWinRunsScored", "tap Save", "type entryWinRunsScored 160",
+                    "type entryWinOversPlayed 12.7", "tap Save", "type entryWinOversPlayed 19.4", "type entryWinWktsFall 11", "tap Save",
+                    "type entryWinWktsFall 6", "type entryWinRunsGiven 140", "type entryWinOverBowled 20", "type entryWinWktTaken 8", "type entryWin5W 3",
+                    "tap Save", "type entryWin5W 1", "type entryWin50 1.5", "tap Save", "type entryWin50", "type entryLoseRunsScored 140",
+                    "type entryLoseOversPlayed 20", "type entryLosWktsFall 8", "type entryLosRunsGiven 160", "type entryLosOverBowled 19.4",
+                    "type entryLosWktTaken 6", "tap Save"
                 }).ToArray());
 
                 Assert.Contains("No of Matches Played: 0", screens[9]);
                 Assert.Contains("Please enter match summary", screens[11]);
-                Assert.Contains("Balls can't be more than 6 in an over", screens[15]);
-                Assert.Contains("Wickets fallen can't be more than 10 in an inning", screens[18]);
-                Assert.Contains("5 Wickets taken can't be more than 2 in an inning", screens[24]);
+                Assert.Contains("Please enter runs scored", screens[14]);
+                Assert.Contains("Balls can't be more than 6 in an over", screens[17]);
+                Assert.Contains("Wickets fallen can't be more than 10 in an inning", screens[20]);
+                Assert.Contains("5 Wickets taken can't be more than 2 in an inning", screens[26]);
+                Assert.Contains("Please enter valid numbers", screens[29]);
+                Assert.DoesNotContain("Error:", string.Concat(screens));
                 Assert.Contains("Result saved successfully", screens.Last());
                 Assert.Contains("No of Matches Played: 1", screens.Last());
                 Assert.Contains("Bob by 20", screens.Last());

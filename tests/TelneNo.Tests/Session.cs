@@ -7,6 +7,7 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using TelneNo.DataHandlers;
@@ -73,6 +74,9 @@ namespace TelneNo.Tests
         /// <summary>The lines that log in from the login page, allowing the location.</summary>
         public static string[] Login(string user, string password) => new[] { "type Username " + user, "type Password " + password, "tap Login", "yes" };
 
+        /// <summary>An input line that the phone only echoes; the server stops once it has.</summary>
+        public const string StopServer = "stop-server";
+
         /// <summary>
         /// Runs the phone with these input lines; what it printed at the start, then for each
         /// command a chunk that begins with the command.
@@ -80,18 +84,39 @@ namespace TelneNo.Tests
         public List<string> Phone(params string[] input)
         {
             var phone = Start("Phone", "");
-            phone.StandardInput.Write(string.Concat(input.Select(line => line + "\n")));
+            var output = new StringBuilder();
+            phone.OutputDataReceived += (sender, e) => { lock (output) output.Append(e.Data == null ? "" : e.Data + "\n"); };
+            phone.BeginOutputReadLine();
+            foreach (string line in input)
+            {
+                phone.StandardInput.Write(line + "\n");
+                if (line == StopServer)
+                {
+                    // The phone echoes a line as it takes it, when every earlier command has run.
+                    phone.StandardInput.Flush();
+                    for (int i = 0; i < 600 && !Printed(output).Contains("> " + StopServer); i++)
+                        Thread.Sleep(100);
+                    server.Kill(true);
+                    server.WaitForExit();
+                }
+            }
             phone.StandardInput.Close();
-            var output = phone.StandardOutput.ReadToEndAsync();
             Assert.True(phone.WaitForExit(180_000), "the phone did not stop");
+            phone.WaitForExit();
             var screens = new List<string> { "" };
-            foreach (string line in output.Result.Split('\n'))
+            foreach (string line in Printed(output).Split('\n'))
             {
                 if (line.StartsWith("> "))
                     screens.Add("");
                 screens[screens.Count - 1] += line.TrimEnd('\r') + "\n";
             }
             return screens;
+        }
+
+        static string Printed(StringBuilder output)
+        {
+            lock (output)
+                return output.ToString();
         }
 
         /// <summary>A photo file for the camera and gallery questions.</summary>

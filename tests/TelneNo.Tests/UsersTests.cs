@@ -61,7 +61,10 @@ namespace TelneNo.Tests
                 int bob = session.Member("bob"), carl = session.Member("carl");
                 session.League("Summer Cup", bob, carl);
 
-                var screens = session.Phone(Session.Login("admin", "admin").Concat(new[] { "tap Summer Cup", "tap Users", "tap 4", "tap India", "No", "tap India", "Yes" }).ToArray());
+                var screens = session.Phone(Session.Login("admin", "admin").Concat(new[]
+                {
+                    "tap Summer Cup", "tap Users", "tap 4", "tap India", "No", "tap India", "Yes", "back", Session.StopServer, "tap Users", "OK"
+                }).ToArray());
 
                 Assert.Contains("== Select Team ==", screens[6]);
                 Assert.Contains("assign team India to carl", screens[7]);
@@ -69,6 +72,9 @@ namespace TelneNo.Tests
                 Assert.Contains("Team updated successfully", screens[8]);
                 Assert.Matches(@"row\n +carl\n +\[\d+\] button Change Team\n +India\n", screens[8]);
                 Assert.DoesNotContain("bob\n    [2] button Change Team\n    India", screens[8]);
+                Assert.Contains("Alert: Error", screens[11]);
+                Assert.Contains("== Users ==", screens[11]);
+                Assert.DoesNotContain("Exception:", screens[11]);
             }
         }
 

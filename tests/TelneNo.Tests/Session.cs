@@ -7,7 +7,6 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using TelneNo.DataHandlers;
@@ -85,8 +84,6 @@ namespace TelneNo.Tests
         {
             var phone = Start("Phone", "");
             var output = new StringBuilder();
-            phone.OutputDataReceived += (sender, e) => { lock (output) output.Append(e.Data == null ? "" : e.Data + "\n"); };
-            phone.BeginOutputReadLine();
             foreach (string line in input)
             {
                 phone.StandardInput.Write(line + "\n");
@@ -94,29 +91,26 @@ namespace TelneNo.Tests
                 {
                     // The phone echoes a line as it takes it, when every earlier command has run.
                     phone.StandardInput.Flush();
-                    for (int i = 0; i < 600 && !Printed(output).Contains("> " + StopServer); i++)
-                        Thread.Sleep(100);
+                    string printed;
+                    while ((printed = phone.StandardOutput.ReadLine()) != null && printed != "> " + StopServer)
+                        output.Append(printed + "\n");
+                    output.Append("> " + StopServer + "\n");
                     server.Kill(true);
                     server.WaitForExit();
                 }
             }
             phone.StandardInput.Close();
+            var rest = phone.StandardOutput.ReadToEndAsync();
             Assert.True(phone.WaitForExit(180_000), "the phone did not stop");
-            phone.WaitForExit();
+            output.Append(rest.Result);
             var screens = new List<string> { "" };
-            foreach (string line in Printed(output).Split('\n'))
+            foreach (string line in output.ToString().Split('\n'))
             {
                 if (line.StartsWith("> "))
                     screens.Add("");
                 screens[screens.Count - 1] += line.TrimEnd('\r') + "\n";
             }
             return screens;
-        }
-
-        static string Printed(StringBuilder output)
-        {
-            lock (output)
-                return output.ToString();
         }
 
         /// <summary>A photo file for the camera and gallery questions.</summary>

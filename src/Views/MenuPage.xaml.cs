@@ -28,7 +28,7 @@ namespace TelneNo.Views
         void MenuItemTapped(object sender, ItemTappedEventArgs e)
         {
             var item = e.Item as HomeMenuItem;
-            ((MyMasterPage)Application.Current.MainPage).NavigateFromMenu((int)item.Id);
+            ((MyMasterPage)Application.Current.MainPage).NavigateFromMenu(item.Id);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using TelneNo.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -7,34 +8,34 @@ namespace TelneNo.Views
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class MyMasterPage : MasterDetailPage
 	{
-        private Dictionary<int, NavigationPage> MenuPages = new Dictionary<int, NavigationPage>();
+        private Dictionary<MenuItemType, NavigationPage> MenuPages = new Dictionary<MenuItemType, NavigationPage>();
         public MyMasterPage()
 		{
 			InitializeComponent();
             this.MasterBehavior = MasterBehavior.SplitOnLandscape;
 
-            // The Detail from XAML already shows List, so registering it as id 1 keeps case 1 from
-            // building a second one.
-            MenuPages.Add(1, (NavigationPage)Detail);
+            // The Detail from XAML already shows List, so registering it as Leagues keeps that case
+            // from building a second one.
+            MenuPages.Add(MenuItemType.Leagues, (NavigationPage)Detail);
 		}
 
-        public void NavigateFromMenu(int id)
+        public void NavigateFromMenu(MenuItemType id)
         {
 
             if (!MenuPages.ContainsKey(id))
             {
                 switch (id)
                 {
-                    case 1:
+                    case MenuItemType.Leagues:
                         MenuPages.Add(id, new NavigationPage(new List()));
                         break;
-                    case 2:
+                    case MenuItemType.StandingsTabPage:
                         MenuPages.Add(id, new NavigationPage(new StandingsTabPage()));
                         break;
-                    case 4:
+                    case MenuItemType.AddPlayer:
                         MenuPages.Add(id, new NavigationPage(new AddPlayer()));
                         break;
-                    case 5:
+                    case MenuItemType.ApprovePlayer:
                         MenuPages.Add(id, new NavigationPage(new ApprovePlayer()));
                         break;
 
@@ -44,7 +45,7 @@ namespace TelneNo.Views
 
 
             // Sign-out replaces the main page, discarding this menu and its cached pages.
-            if (id == 6)
+            if (id == MenuItemType.Signout)
             {
                 Models.User.shared.signOut();
                 Application.Current.MainPage = new MainPage();
@@ -53,8 +54,8 @@ namespace TelneNo.Views
             else
             {
 
-                // Only ids 1, 2, 4 and 5 have entries here; any other id throws
-                // KeyNotFoundException.
+                // Only Leagues, StandingsTabPage, AddPlayer and ApprovePlayer have entries here; any
+                // other id throws KeyNotFoundException.
                 var newPage = MenuPages[id];
 
                 if (newPage != null && Detail != newPage)

@@ -37,7 +37,7 @@ namespace TelneNo.Views
             topWicket.Title = "Top Wickets";
 
             // Icons are set only on iOS; other platforms show text-only tabs.
-            if (Device.RuntimePlatform == "iOS")
+            if (Device.RuntimePlatform == Device.iOS)
             {
                 dashboard.Icon = "standings.png";
                 topScorer.Icon = "topScore.png";

@@ -140,9 +140,7 @@ namespace TelneNo.DataHandlers
             if (result != null && result != "")
             {
 
-                StandingsInfoResults standingInfoResults = JsonConvert.DeserializeObject<StandingsInfoResults>(result);
-
-                return standingInfoResults;
+                return JsonConvert.DeserializeObject<StandingsInfoResults>(result);
             }
             return null;
         }
@@ -156,9 +154,7 @@ namespace TelneNo.DataHandlers
             if (result != null && result != "")
             {
 
-                TournamentListResults tournamentListInfoResults = JsonConvert.DeserializeObject<TournamentListResults>(result);
-
-                return tournamentListInfoResults;
+                return JsonConvert.DeserializeObject<TournamentListResults>(result);
             }
             return null;
         }
@@ -170,9 +166,7 @@ namespace TelneNo.DataHandlers
             if (result != null && result != "")
             {
 
-                TopScorerListResults userResults = JsonConvert.DeserializeObject<TopScorerListResults>(result);
-
-                return userResults;
+                return JsonConvert.DeserializeObject<TopScorerListResults>(result);
             }
             return null;
         }
@@ -184,9 +178,7 @@ namespace TelneNo.DataHandlers
             if (result != null && result != "")
             {
 
-                TopWicketListResults userResults = JsonConvert.DeserializeObject<TopWicketListResults>(result);
-
-                return userResults;
+                return JsonConvert.DeserializeObject<TopWicketListResults>(result);
             }
             return null;
         }
@@ -198,9 +190,7 @@ namespace TelneNo.DataHandlers
             if (result != null && result != "")
             {
 
-                UsersAppResults userResults = JsonConvert.DeserializeObject<UsersAppResults>(result);
-
-                return userResults;
+                return JsonConvert.DeserializeObject<UsersAppResults>(result);
             }
             return null;
         }
@@ -213,9 +203,7 @@ namespace TelneNo.DataHandlers
             if (result != null && result != "")
             {
 
-                TournamentUserListResults userResults = JsonConvert.DeserializeObject<TournamentUserListResults>(result);
-
-                return userResults;
+                return JsonConvert.DeserializeObject<TournamentUserListResults>(result);
             }
             return null;
         }
@@ -227,9 +215,7 @@ namespace TelneNo.DataHandlers
             if (result != null && result != "")
             {
 
-                TournamentUserTeamListResults userResults = JsonConvert.DeserializeObject<TournamentUserTeamListResults>(result);
-
-                return userResults;
+                return JsonConvert.DeserializeObject<TournamentUserTeamListResults>(result);
             }
             return null;
         }
@@ -241,9 +227,7 @@ namespace TelneNo.DataHandlers
             if (result != null && result != "")
             {
 
-                MatchListResults results = JsonConvert.DeserializeObject<MatchListResults>(result);
-
-                return results;
+                return JsonConvert.DeserializeObject<MatchListResults>(result);
             }
             return null;
         }
@@ -255,9 +239,7 @@ namespace TelneNo.DataHandlers
             if (result != null && result != "")
             {
 
-                MatchListDetailResults results = JsonConvert.DeserializeObject<MatchListDetailResults>(result);
-
-                return results;
+                return JsonConvert.DeserializeObject<MatchListDetailResults>(result);
             }
             return null;
         }

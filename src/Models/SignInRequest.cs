@@ -23,7 +23,7 @@ namespace TelneNo.Models
 
             if (ip != null)
             {
-                IPAdress = ip.ToString();
+                IPAdress = ip;
 
             }
             else

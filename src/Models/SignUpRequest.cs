@@ -30,7 +30,7 @@ namespace TelneNo.Models
 
             if (ip != null)
               {
-                IPAdress = ip.ToString();
+                IPAdress = ip;
 
               }
               else

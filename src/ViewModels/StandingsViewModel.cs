@@ -52,13 +52,9 @@ namespace TelneNo.ViewModels
             if (result != null)
             {
                 IsData = true;
-                List<StandingsInfo> stanings;
-
-                stanings = result.StandingsInfo;
-
                 // Ranks by points, then NR, both highest first, and rows equal on both keep the
                 // service's order. Example: 8 points with NR 1 sits above 8 points with NR 0.
-                var arrangeData = from item in stanings
+                var arrangeData = from item in result.StandingsInfo
                                   orderby item.PTS descending, item.NR descending
                                   select item;
 

@@ -56,13 +56,9 @@ namespace TelneNo.ViewModels
             if (result != null)
             {
                 IsData = true;
-                List<TopScorerList> topScorer;
-
-                topScorer = result.TopScorerList;
-
                 // Ranks by runs alone, highest first, and equal totals keep the service's order.
                 // Example: 412 runs ranks above 398.
-                var arrangeData = from item in topScorer
+                var arrangeData = from item in result.TopScorerList
                                   orderby item.RunsScored descending
                                   select item;
 

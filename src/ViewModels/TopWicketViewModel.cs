@@ -38,8 +38,7 @@ namespace TelneNo.ViewModels
             // Cleared before the request so rows from an earlier tournament never mix with the new
             // ones.
             listTopWicket.Clear();
-            TopWicketListResults res = null;
-            res = await ServiceManager.shared.GetTopWicketList(tournamentID);
+            TopWicketListResults res = await ServiceManager.shared.GetTopWicketList(tournamentID);
             if (res != null)
             {
                 IsData = true;

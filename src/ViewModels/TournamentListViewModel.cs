@@ -33,8 +33,7 @@ namespace TelneNo.ViewModels
             // Cleared before the await so stale tournaments are never shown alongside the fresh
             // list.
             listTournament.Clear();
-            TournamentListResults res = null;
-            res = await ServiceManager.shared.GetTournamentList();
+            TournamentListResults res = await ServiceManager.shared.GetTournamentList();
             if (res != null)
             {
                 isData = true;

@@ -372,7 +372,7 @@ namespace TelneNo.Views
             entryLos5WGiven.Text = Convert.ToString(loser.FiveWktGiven);
             entryWin50Given.Text = Convert.ToString(winner.FiftiesGiven);
             entryLos50Given.Text = Convert.ToString(loser.FiftiesGiven);
-            entryMatchSummary.Text = Convert.ToString(winner.MatchSummary);           
+            entryMatchSummary.Text = winner.MatchSummary;           
         }
     }
 }

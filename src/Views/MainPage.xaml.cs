@@ -133,8 +133,7 @@ namespace TelneNo.Views
 
             if (status == Plugin.Permissions.Abstractions.PermissionStatus.Granted)
             {
-                var location = await LocationManager.sharedInstance.getLocation();
-                return location;
+                return await LocationManager.sharedInstance.getLocation();
             }
             else if (status != Plugin.Permissions.Abstractions.PermissionStatus.Unknown)
             {

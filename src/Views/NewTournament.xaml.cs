@@ -81,8 +81,7 @@ namespace TelneNo.Views
                 byte[] imageBytes = Convert.FromBase64String(base64);
                 // The factory builds a fresh stream on each call, so every load reads the whole
                 // logo.
-                ImageSource source = ImageSource.FromStream(()=> new MemoryStream(imageBytes));
-                imgLogo.Source = source;
+                imgLogo.Source = ImageSource.FromStream(()=> new MemoryStream(imageBytes));
             }
         }
 

@@ -40,8 +40,7 @@ namespace TelneNo.Views
             {
                 byte[] vBytes = Convert.FromBase64String(base64);
                 // The factory builds a fresh stream every time, so each load reads the whole photo.
-                ImageSource imgSource = ImageSource.FromStream(() => { return new MemoryStream(vBytes); } );
-                imgUser.Source = imgSource;
+                imgUser.Source = ImageSource.FromStream(() => { return new MemoryStream(vBytes); } );
             }
         }
         async void RegisterClicked(System.Object sender, System.EventArgs e)

@@ -34,10 +34,10 @@ namespace TelneNo.HelperClasses
 
         public static async void showPopupWithOK(string strTitle, string strDesc, EventHandler eventMethod)
         {
-            Popup ct = new Popup(strTitle, strDesc);
+            Popup popup = new Popup(strTitle, strDesc);
 
-            ct.buttonEvent += eventMethod;
-            await PopupNavigation.Instance.PushAsync(ct, true);
+            popup.buttonEvent += eventMethod;
+            await PopupNavigation.Instance.PushAsync(popup, true);
         }
 
         public static void showPopupWithOK(string strTitle, string strDesc)

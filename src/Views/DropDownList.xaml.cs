@@ -93,7 +93,7 @@ namespace TelneNo.Views
             lst.ItemsSource = dropDownFields;
             lst.ItemTapped += DropDownList_ItemTapped;
             searchBarTop.IsVisible = isSearch;
-            maxCount.Text = "SELECTED ITEMS";
+            lblSelectedTitle.Text = "SELECTED ITEMS";
             // Each populate call adds another handler, so calling it twice pops the page twice on
             // Done.
             doneItem.Clicked += (sender, e) =>
@@ -113,7 +113,7 @@ namespace TelneNo.Views
             lst.ItemsSource = dropDownFieldsUsers;
             lst.ItemTapped += DropDownList_ItemTapped;
             searchBarTop.IsVisible = isSearch;
-            maxCount.Text = "SELECTED USERS";
+            lblSelectedTitle.Text = "SELECTED USERS";
             doneItem.Clicked += (sender, e) =>
             {
                 Navigation.PopAsync();
@@ -159,16 +159,16 @@ namespace TelneNo.Views
             Button bt = sender as Button;
             // The row's StackLayout carries the bound item; this cast assumes the button sits
             // directly inside that layout.
-            var file = (bt.Parent as StackLayout).BindingContext as DropDownField;
-            if (!dropDownFieldsUsers.Contains(file))
+            var field = (bt.Parent as StackLayout).BindingContext as DropDownField;
+            if (!dropDownFieldsUsers.Contains(field))
             {
-                selectedUsers.Remove(file);
+                selectedUsers.Remove(field);
                 // This takes the measured height, not the row count, so it only stays in step with
                 // the count when earlier resizes were laid out.
                 selectedList.HeightRequest = selectedList.Height - 40;
                 // The returned user goes to the top of the pick list, not back to its old
                 // position.
-                dropDownFieldsUsers.Insert(0, file);
+                dropDownFieldsUsers.Insert(0, field);
                 lst.ItemsSource = null;
                 lst.ItemsSource = dropDownFieldsUsers;
             }
@@ -177,12 +177,12 @@ namespace TelneNo.Views
         private void addClicked(object sender, EventArgs e)
         {
             Button bt = sender as Button;
-            var file = (bt.Parent as StackLayout).BindingContext as DropDownField;
-            if (!selectedUsers.Contains(file))
+            var field = (bt.Parent as StackLayout).BindingContext as DropDownField;
+            if (!selectedUsers.Contains(field))
             {
-                selectedUsers.Add(file);
+                selectedUsers.Add(field);
                 selectedList.HeightRequest = 40 * selectedUsers.Count;
-                dropDownFieldsUsers.Remove(file);
+                dropDownFieldsUsers.Remove(field);
                 lst.ItemsSource = null;
                 lst.ItemsSource = dropDownFieldsUsers;
             }

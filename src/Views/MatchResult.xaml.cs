@@ -42,9 +42,9 @@ namespace TelneNo.Views
             var data = await ServiceManager.shared.GetTournamentUsersList(TID);
             if (data != null)
             {
-                foreach (var obj in data.SelectedUserList)
+                foreach (var user in data.SelectedUserList)
                 {
-                    selectedUsersTournamentList.Add(obj);
+                    selectedUsersTournamentList.Add(user);
                 }
             }
         }
@@ -156,9 +156,9 @@ namespace TelneNo.Views
                 var data = await ServiceManager.shared.GetMatchResultList(winID, loseID, tournament.TournamentID);
                 if (data != null)
                 {
-                    foreach (var obj in data.MatchList)
+                    foreach (var match in data.MatchList)
                     {
-                        matchResList.Add(obj);
+                        matchResList.Add(match);
                     }
                 }
                 lstOldResult.ItemsSource = matchResList;

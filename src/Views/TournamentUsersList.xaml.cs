@@ -34,8 +34,8 @@ namespace TelneNo.Views
             // The Button's Parent is the horizontal StackLayout inside the row template, whose
             // BindingContext is the recycled row's item; moving the Button out of that StackLayout
             // makes the cast yield null.
-            TournamentUserTeamList obj = (((Button)sender).Parent as StackLayout).BindingContext as TournamentUserTeamList;
-            vm.openTeamList(obj, tournament);
+            TournamentUserTeamList user = (((Button)sender).Parent as StackLayout).BindingContext as TournamentUserTeamList;
+            vm.openTeamList(user, tournament);
         }
     }
 }

@@ -121,7 +121,7 @@ namespace TelneNo.Tests
             return path;
         }
 
-        /// <summary>Calls the server as the app does, for what a test sets up before its job.</summary>
+        /// <summary>Calls the server as the app does, for what a test sets up first.</summary>
         public JToken Api(string apiName, object request)
         {
             string json = JsonConvert.SerializeObject(new EncryptValue { EncryptedValues = EncDnsStrings.EncryptString(JsonConvert.SerializeObject(request), Constants.encDecKey), APIName = apiName });
